@@ -269,8 +269,7 @@ namespace PellaNex
             array = (IEnumerator)args[1];
         }
         /// <summary>
-        /// Arc and circle colors are seeded to 0, not -1, so on failure a zero color cannot be told
-        /// apart from a real value.
+        /// As in Point_Get, a failed call leaves NaN values and a color of -1.
         /// </summary>
         public static void Arc_Get(int hSession, long id, out string name, out string layer_name,
             out double center_n, out double center_e, out double center_h,
@@ -285,7 +284,7 @@ namespace PellaNex
             start_angle = double.NaN;
             end_angle = double.NaN;
             radius = double.NaN;
-            color = 0;
+            color = -1;
             style = 0;
             width = 0;
             // Thirteen entries, with outputs at indexes 2 to 12. Keep this array and the reads
@@ -326,7 +325,7 @@ namespace PellaNex
             center_e = double.NaN;
             center_h = double.NaN;
             radius = double.NaN;
-            color = 0;
+            color = -1;
             style = 0;
             width = 0;
             object[] args = { hSession, id, name, layer_name, center_n, center_e, center_h, radius, color, style, width };
@@ -365,7 +364,7 @@ namespace PellaNex
             end_n = double.NaN;
             end_e = double.NaN;
             end_h = double.NaN;
-            color = 0;
+            color = -1;
             style = 0;
             width = 0;
             object[] args = { hSession, id, name, layer_name, start_n, start_e, start_h, end_n, end_e, end_h, color, style, width };

@@ -1,6 +1,7 @@
 // Stand-in for AutoCAD's COM application object (Autodesk.AutoCAD.Interop), which needs the
 // running AutoCAD Civil 3D. It holds the open drawings and loads plugin objects by ProgID.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -50,9 +51,36 @@ namespace Autodesk.AutoCAD.Interop
     }
 
     /// <summary>
-    /// A drawing open in AutoCAD.
+    /// A drawing open in AutoCAD. Its entities and layers share one handle space: the handle is
+    /// the place in the order they were added, counting from 1.
     /// </summary>
     public class AcadDocument
     {
+        readonly List<object> entities = new List<object>();
+
+        public long Add(object entity)
+        {
+            entities.Add(entity);
+            return entities.Count;
+        }
+        /// <summary>
+        /// An enumerator over the handles (boxed long) of one kind, in order.
+        /// </summary>
+        public IEnumerator Handles<T>()
+        {
+            for (int i = 0; i < entities.Count; i++)
+                if (entities[i] is T)
+                    yield return (long)(i + 1);
+        }
+        /// <summary>
+        /// A handle that is not in the drawing, or is of another kind, throws.
+        /// </summary>
+        public T Get<T>(long handle) where T : class
+        {
+            T entity = handle >= 1 && handle <= entities.Count ? entities[(int)(handle - 1)] as T : null;
+            if (null == entity)
+                throw new ArgumentException("No " + typeof(T).Name + " has the handle " + handle);
+            return entity;
+        }
     }
 }

@@ -37,6 +37,16 @@ namespace SelvatroToCivil3DPlugin2014
                 throw new ArgumentException("No open session " + hSession);
             return session;
         }
+        /// <summary>
+        /// Reading the drawing needs its document locked and a transaction open.
+        /// </summary>
+        public static AcadDocument Drawing(int hSession)
+        {
+            Session session = Get(hSession);
+            if (!session.is_locked || !session.in_transaction)
+                throw new InvalidOperationException("Session " + hSession + " needs a document lock and a transaction");
+            return session.document;
+        }
         public static void Close(int hSession)
         {
             Get(hSession);
