@@ -15,6 +15,11 @@ namespace PellaNex
     public static class CSelvatroCivil3DImportWrapper
     {
         /// <summary>
+        /// The import/export plugin class that every method here calls.
+        /// </summary>
+        const string ProgID = "SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014";
+
+        /// <summary>
         /// The seeds below are what the caller gets if the call fails, since failures are only
         /// traced and the array keeps its initial values. NaN coordinates and a color of -1 mark a
         /// point that was not read.
@@ -30,7 +35,7 @@ namespace PellaNex
             // Reflection writes by-ref results back into this array, not into the locals. That is
             // why each out value is read again from args after the call.
             object[] args = { hSession, handle, name, layer_name, n, e, h, color };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Point_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Point_Get", args);
             // Unboxing needs the exact boxed type. If the plugin stored a different numeric type
             // at an index, these casts throw InvalidCastException.
             name = (string)args[2];
@@ -49,7 +54,7 @@ namespace PellaNex
             // Passed as a placeholder at index 1 for the plugin to replace with its enumerator.
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Point_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Point_GetObjectIdCollection", args);
             // The cast to IEnumerator accepts null, so a failed call returns null rather than
             // throwing.
             array = (IEnumerator)args[1];
@@ -68,7 +73,7 @@ namespace PellaNex
             h = double.NaN;
             raw_description = string.Empty;
             object[] args = { hSession, handle, name, layer_name, n, e, h, raw_description };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "AeccPoint_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "AeccPoint_Get", args);
             name = (string)args[2];
             layer_name = (string)args[3];
             n = (double)args[4];
@@ -80,7 +85,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "AeccPoint_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "AeccPoint_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
 
@@ -88,7 +93,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Polyline_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Polyline_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         /// <summary>
@@ -108,7 +113,7 @@ namespace PellaNex
             // Indexes 2 to 9 are read back below in the same order as the plugin's out parameters.
             // Inserting a parameter shifts every later index.
             object[] args = { hSession, handle, name, layer_name, color, style, width, is3d, is_closed, point_count };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Polyline_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Polyline_Get", args);
             name = (string)args[2];
             layer_name = (string)args[3];
             color = (int)args[4];
@@ -131,7 +136,7 @@ namespace PellaNex
             bulge = double.NaN;
             // point_id and is3d are inputs, so the outputs start at index 4.
             object[] args = { hSession, handle, point_id, is3d, n, e, h, bulge };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Polyline_GetPoint", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Polyline_GetPoint", args);
             n = (double)args[4];
             e = (double)args[5];
             h = (double)args[6];
@@ -142,7 +147,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Layer_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Layer_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         /// <summary>
@@ -160,7 +165,7 @@ namespace PellaNex
             area_transparency = 0;
             is_hidden = false;
             object[] args = { hSession, layer_id, name, color, line_style, line_width, point_symbol, area_fill_style, area_transparency, is_hidden };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Layer_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Layer_Get", args);
             name = (string)args[2];
             color = (int)args[3];
             line_style = (int)args[4];
@@ -175,7 +180,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "PolyFaceMesh_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "PolyFaceMesh_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         /// <summary>
@@ -190,7 +195,7 @@ namespace PellaNex
             face_count = 0;
             color = -1;
             object[] args = { hSession, mesh_id, name, layer_name, vertex_count, face_count, color };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "PolyFaceMesh_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "PolyFaceMesh_Get", args);
             name = (string)args[2];
             layer_name = (string)args[3];
             vertex_count = (int)args[4];
@@ -203,7 +208,7 @@ namespace PellaNex
             e = double.NaN;
             h = double.NaN;
             object[] args = { hSession, mesh_id, vertex_id, n, e, h };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "PolyFaceMesh_GetVertex", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "PolyFaceMesh_GetVertex", args);
             n = (double)args[3];
             e = (double)args[4];
             h = (double)args[5];
@@ -219,7 +224,7 @@ namespace PellaNex
             v2 = -1;
             v3 = -1;
             object[] args = { hSession, mesh_id, face_id, v0, v1, v2, v3 };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "PolyFaceMesh_GetFace", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "PolyFaceMesh_GetFace", args);
             // The plugin must box these as Int16. A boxed int here makes the unbox throw.
             v0 = (Int16)args[3];
             v1 = (Int16)args[4];
@@ -231,7 +236,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Face3D_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Face3D_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         public static void Face3D_Get(int hSession, long face_id, out string name, out string layer_name, out int color)
@@ -240,7 +245,7 @@ namespace PellaNex
             layer_name = string.Empty;
             color = -1;
             object[] args = { hSession, face_id, name, layer_name, color };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Face3D_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Face3D_Get", args);
             name = (string)args[2];
             layer_name = (string)args[3];
             color = (int)args[4];
@@ -255,7 +260,7 @@ namespace PellaNex
             e = double.NaN;
             h = double.NaN;
             object[] args = { hSession, face_id, vertex_id, n, e, h };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Face3D_GetVertex", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Face3D_GetVertex", args);
             n = (double)args[3];
             e = (double)args[4];
             h = (double)args[5];
@@ -265,7 +270,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Arc_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Arc_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         /// <summary>
@@ -290,7 +295,7 @@ namespace PellaNex
             // Thirteen entries, with outputs at indexes 2 to 12. Keep this array and the reads
             // below in step.
             object[] args = { hSession, id, name, layer_name, center_n, center_e, center_h, start_angle, end_angle, radius, color, style, width };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Arc_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Arc_Get", args);
             name = (string)args[2];
             layer_name = (string)args[3];
             center_n = (double)args[4];
@@ -308,7 +313,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Circle_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Circle_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         /// <summary>
@@ -329,7 +334,7 @@ namespace PellaNex
             style = 0;
             width = 0;
             object[] args = { hSession, id, name, layer_name, center_n, center_e, center_h, radius, color, style, width };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Circle_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Circle_Get", args);
             name = (string)args[2];
             layer_name = (string)args[3];
             center_n = (double)args[4];
@@ -345,7 +350,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Line_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Line_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         /// <summary>
@@ -368,7 +373,7 @@ namespace PellaNex
             style = 0;
             width = 0;
             object[] args = { hSession, id, name, layer_name, start_n, start_e, start_h, end_n, end_e, end_h, color, style, width };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Line_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Line_Get", args);
             name = (string)args[2];
             layer_name = (string)args[3];
             start_n = (double)args[4];
@@ -386,7 +391,7 @@ namespace PellaNex
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Surface_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Surface_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         /// <summary>
@@ -398,7 +403,7 @@ namespace PellaNex
             layer_name = string.Empty;
             vertex_count = 0;
             object[] args = { hSession, id, name, layer_name, vertex_count };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Surface_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Surface_Get", args);
             name = (string)args[2];
             layer_name = (string)args[3];
             vertex_count = (int)args[4];
@@ -409,7 +414,7 @@ namespace PellaNex
             e = double.NaN;
             h = double.NaN;
             object[] args = { hSession, id, vertex_id, n, e, h };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Surface_GetVertex", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Surface_GetVertex", args);
             n = (double)args[3];
             e = (double)args[4];
             h = (double)args[5];
@@ -421,14 +426,14 @@ namespace PellaNex
         public static TinSurfaceVertex[] Surface_GetVertices(int hSession, long id)
         {
             object[] args = { hSession, id };
-            return (TinSurfaceVertex[])Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Surface_GetVertices", args);
+            return (TinSurfaceVertex[])Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Surface_GetVertices", args);
         }
 
         public static void Text_GetObjectIdCollection(int hSession, out IEnumerator array)
         {
             array = null;
             object[] args = { hSession, array };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Text_GetObjectIdCollection", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Text_GetObjectIdCollection", args);
             array = (IEnumerator)args[1];
         }
         /// <summary>
@@ -448,7 +453,7 @@ namespace PellaNex
             insertion_style = 0;
             color = -1;
             object[] args = { hSession, id, text, layer_name, n, e, h, text_height, rotation_angle, insertion_style, color };
-            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>("SelvatroToCivil3DPlugin2014.CSelvatroToCivil3DImportExportPluginImpl2014", "Text_Get", args);
+            Wrapper.WrapperMethodCall<ISelvatroToCivil3DImportExportPlugin>(ProgID, "Text_Get", args);
             text = (string)args[2];
             layer_name = (string)args[3];
             n = (double)args[4];
